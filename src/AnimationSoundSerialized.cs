@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AnimationSoundSerialized {
+	public AudioClip clip;
+	public float volume = 1;
+}

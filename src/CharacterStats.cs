@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class CharacterStats : MonoBehaviour {
+	public AttackStats attackStats = new AttackStats();
+}

@@ -1,0 +1,3 @@
+public static class GameState {
+	public static bool MultiplayerMode;
+}

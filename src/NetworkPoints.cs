@@ -1,0 +1,3 @@
+public class NetworkPoints : Points {
+	public int LastPlayerID;
+}

@@ -1,0 +1,3 @@
+public class NetworkPointsOnCollision : PointsOnCollision {
+	public int LastPlayerID;
+}
