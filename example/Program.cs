@@ -28,7 +28,7 @@ attackStats.stats.attackSoundDelay = 0.2f;
 attackStats.stats.soundOnHiOtherPlayers = sound("hit player");
 AttackController attackController = player.AddComponent<AttackController>();
 attackController.layersToHit = 1;
-attackController.layersToHitMultiplayer = 1 << 29;
+attackController.layersToHitMultiplayer = 1 << attackController.otherPlayerLayer;
 attackController.setPlayerObject(player);
 
 GameObject box = body(new Vector3(0, 0, 1.5f), 0, 2);

@@ -28,7 +28,7 @@ public class AttackControllerTests {
 		stats.soundOnHiOtherPlayers = sound("player hit");
 		attacker = player.AddComponent<AttackController>();
 		attacker.layersToHit = 1;
-		attacker.layersToHitMultiplayer = 1 << 29;
+		attacker.layersToHitMultiplayer = 1 << attacker.otherPlayerLayer;
 		attacker.setPlayerObject(player);
 	}
 
@@ -64,7 +64,7 @@ public class AttackControllerTests {
 	[Fact]
 	public void handHitPushesUpwardGivesPointsAndRunsCustomCollision() {
 		GameObject box = body(0, 0, 1);
-		box.AddComponent<PointsOnCollision>().instantPointsMask = 1 << 8;
+		box.AddComponent<PointsOnCollision>().instantPointsMask = 1 << player.layer;
 		box.AddComponent<CustomCollision>().soundOnCollision = sound("crash");
 		attacker.attack();
 		Assert.Equal(300, box.rigidbody.force.z, 3);
@@ -76,12 +76,12 @@ public class AttackControllerTests {
 	[Fact]
 	public void multiplayerHitsAnotherPlayerAndTagsNetworkPointsWithTheOwner() {
 		goMultiplayer();
-		GameObject other = body(5, 29, 50);
+		GameObject other = body(5, attacker.otherPlayerLayer, 50);
 		other.AddComponent<NetworkHitReceiver>().soundOnHitOtherPlayers = sound("ouch");
 		GameObject crate = body(0, 0, 1);
 		crate.AddComponent<NetworkPoints>();
 		NetworkPointsOnCollision points = crate.AddComponent<NetworkPointsOnCollision>();
-		points.instantPointsMask = 1 << 8;
+		points.instantPointsMask = 1 << player.layer;
 		attacker.attack();
 		Assert.Equal(2, score.hitPoints);
 		Assert.Equal(300, other.rigidbody.force.z);
@@ -145,7 +145,7 @@ public class AttackControllerTests {
 	[InlineData(24f, 1)]
 	public void otherPlayerHitPointsDependOnSpeed(float mass, int points) {
 		goMultiplayer();
-		body(5, 29, mass).AddComponent<NetworkHitReceiver>().soundOnHitOtherPlayers = sound("ouch");
+		body(5, attacker.otherPlayerLayer, mass).AddComponent<NetworkHitReceiver>().soundOnHitOtherPlayers = sound("ouch");
 		attacker.attack();
 		Assert.Equal(points, score.hitPoints);
 	}
@@ -160,7 +160,7 @@ public class AttackControllerTests {
 		}
 		GameObject box = body(0, 0, 1);
 		NetworkPoints networkPoints = box.AddComponent<NetworkPoints>();
-		box.AddComponent<PointsOnCollision>().instantPointsMask = 1 << 8;
+		box.AddComponent<PointsOnCollision>().instantPointsMask = 1 << player.layer;
 		attacker.attack();
 		Assert.Equal(points, score.crashPoints);
 		Assert.Equal(multiplayer ? 7 : 0, networkPoints.LastPlayerID);
